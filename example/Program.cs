@@ -14,7 +14,6 @@ public static class Program
     public static void Main(string[] args)
     {
         Start(args.Length > 0 ? Enum.Parse<RuntimePlatform>(args[0]) : RuntimePlatform.Android, args.Length > 1 ? args[1] : "data");
-        Engine.Frame(FrameTime);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit") Run(line);
     }
@@ -35,8 +34,10 @@ public static class Program
         {
             case "call":
                 var target = Find<Component>(words[1]);
-                var method = Engine.Find(target.GetType(), words[2], words.Length - 3);
-                var result = method.Invoke(target, method.GetParameters().Select((p, i) => Parse(words[3 + i], p.ParameterType)).ToArray());
+                var given = words.Length - 3;
+                var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(m => m.Name == words[2]
+                    && m.GetParameters().Length >= given && m.GetParameters().Count(p => !p.IsOptional) <= given);
+                var result = method.Invoke(target, method.GetParameters().Select((p, i) => i < given ? Parse(words[3 + i], p.ParameterType) : p.DefaultValue).ToArray());
                 if (method.ReturnType != typeof(void)) Console.WriteLine(result);
                 break;
             case "set":

@@ -56,29 +56,30 @@ public static class GoogleMobileAd
     }
 }
 
-// A banner loads when refreshed, and then shows unless ShowOnLoad was turned off.
+// A banner is loaded from the frame after it was made, and then on screen unless ShowOnLoad was
+// turned off or it was hidden.
 public class GoogleMobileAdBanner
 {
-    public bool IsLoaded { get; private set; }
-    public bool IsOnScreen { get; private set; }
+    readonly float requested = Time.time;
+    bool? onScreen;
     public bool ShowOnLoad = true;
+    public bool IsLoaded => Time.time > requested;
+    public bool IsOnScreen => onScreen ?? IsLoaded && ShowOnLoad;
 
     public void Show()
     {
-        IsOnScreen = true;
+        onScreen = true;
         Debug.Log("AdMob banner Show");
     }
 
     public void Hide()
     {
-        IsOnScreen = false;
+        onScreen = false;
         Debug.Log("AdMob banner Hide");
     }
 
     public void Refresh()
     {
         Debug.Log("AdMob banner Refresh");
-        IsLoaded = true;
-        if (ShowOnLoad) Show();
     }
 }
