@@ -14,8 +14,9 @@ public class ServiceTests : Game
         Directory.CreateDirectory(data + "/catalog");
         Directory.CreateDirectory(data + "/Data");
         File.WriteAllBytes(data + (cached ? "/Data/com.other.png" : "/catalog/icon.png"), new byte[] { 137, 80, 78, 71 });
-        File.WriteAllText(data + "/catalog/showlist-v1.json", "[{\"androidID\":\"com.example.arenagame\",\"name\":\"Self\",\"androidStoreUrl\":\"store://self\"},"
-            + "{\"androidID\":\"com.other\",\"name\":\"Other\",\"androidStoreUrl\":\"store://other\",\"iconUrl\":\"file://" + data + "/catalog/icon.png\"}]");
+        var icon = "\"iconUrl\":\"file://" + data + "/catalog/icon.png\"";
+        File.WriteAllText(data + "/catalog/showlist-v1.json", "[{\"androidID\":\"com.example.arenagame\",\"name\":\"Self\",\"androidStoreUrl\":\"store://self\"," + icon + "},"
+            + "{\"androidID\":\"com.other\",\"name\":\"Other\",\"androidStoreUrl\":\"store://other\"," + icon + "}]");
     }
 
     [Fact]
@@ -23,8 +24,9 @@ public class ServiceTests : Game
     {
         Catalog(false);
         Start();
+        Run("wait 1");
         Assert.Equal("", AppListUI.Instance.appNameText.text);
-        Run("wait 7.1");
+        Run("wait 6.1");
         Assert.Equal("Other", AppListUI.Instance.appNameText.text);
         Assert.True(AppListUI.Instance.iconImage.enabled);
         Assert.True(File.Exists(data + "/Data/com.other.png"));
@@ -81,7 +83,7 @@ public class ServiceTests : Game
     }
 
     [Fact]
-    public void ConnectApiGetAndPost()
+    public async Task ConnectApiGetAndPost()
     {
         var listener = new HttpListener();
         var port = 20000 + Environment.ProcessId % 20000;
@@ -102,7 +104,7 @@ public class ServiceTests : Game
         ConnectApi.Instance.reqStartCoroutine($"http://127.0.0.1:{port}/", null, www => got += www.text);
         ConnectApi.Instance.reqStartCoroutine($"http://127.0.0.1:{port}/", new WWWForm(), www => got += www.text);
         Run("wait 0.1");
-        server.Wait(5000);
+        await server.WaitAsync(TimeSpan.FromSeconds(5));
         listener.Stop();
         Assert.Equal("GETPOST", got);
     }

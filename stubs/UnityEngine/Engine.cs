@@ -174,7 +174,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Console.WriteLine("Exception: " + e.InnerException); return null; }
         }
 
-        internal static MethodInfo Find(Type t, string name, int count)
+        static MethodInfo Find(Type t, string name, int count)
         {
             for (; t != null; t = t.BaseType)
                 foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

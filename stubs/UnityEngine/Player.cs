@@ -2,6 +2,7 @@
 // and the plain components the game holds. What the player would open or call outside prints.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -40,7 +41,7 @@ namespace UnityEngine
                 values = new Dictionary<string, object>();
                 if (File.Exists(FilePath))
                     foreach (var line in File.ReadAllLines(FilePath).Select(l => l.Split('\t')))
-                        values[line[0]] = line[1] == "i" ? int.Parse(line[2]) : line[1] == "f" ? float.Parse(line[2]) : (object)Uri.UnescapeDataString(line[2]);
+                        values[line[0]] = line[1] == "i" ? int.Parse(line[2]) : line[1] == "f" ? float.Parse(line[2], CultureInfo.InvariantCulture) : (object)Uri.UnescapeDataString(line[2]);
                 return values;
             }
         }
@@ -58,7 +59,7 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(FilePath, all.Select(p => p.Key + "\t" + (p.Value is int ? "i\t" + p.Value : p.Value is float f ? "f\t" + f.ToString("R") : "s\t" + Uri.EscapeDataString((string)p.Value))));
+            File.WriteAllLines(FilePath, all.Select(p => p.Key + "\t" + (p.Value is int ? "i\t" + p.Value : p.Value is float f ? "f\t" + f.ToString("R", CultureInfo.InvariantCulture) : "s\t" + Uri.EscapeDataString((string)p.Value))));
         }
     }
 
