@@ -130,11 +130,9 @@ namespace DG.Tweening
             return tween;
         }
 
-        public static int DOKill(this Component target, bool complete = false)
+        public static void DOKill(this Component target, bool complete = false)
         {
-            var mine = DOTween.tweens.Where(t => t.target == (object)target).ToList();
-            mine.ForEach(t => t.killed = true);
-            return mine.Count;
+            foreach (var t in DOTween.tweens.Where(t => t.target == (object)target)) t.killed = true;
         }
 
         public static void Play(this Tween t) { if (t != null) t.paused = false; }
