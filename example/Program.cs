@@ -47,7 +47,9 @@ public static class Program
                 Member(owner, path.Last(), string.Join(" ", words.Skip(3)));
                 break;
             case "key":
-                Input.held.Add(Enum.Parse<KeyCode>(words[1]));
+                var key = Enum.Parse<KeyCode>(words[1]);
+                Input.last.Remove(key);
+                Input.held.Add(key);
                 break;
             case "enter":
             case "exit":

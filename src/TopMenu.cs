@@ -20,9 +20,8 @@ public class TopMenu : MonoBehaviour
     }
    void Update()
     {
-       // GetKey is true on every frame the key is held, so this can run across many frames while
-       // Escape is down.
-       if (Input.GetKey(KeyCode.Escape))
+       // GetKeyDown is true only on the frame Escape goes down, so one press acts once.
+       if (Input.GetKeyDown(KeyCode.Escape))
        {
              // Checks run top to bottom and only the first match acts, so overlays are handled
              // before the screens beneath them.

@@ -71,6 +71,8 @@ namespace UnityEngine
             }
             DG.Tweening.DOTween.Step(dt);
             foreach (var m in Live()) if (m.started && m.live) Send(m, "LateUpdate");
+            Input.last.Clear();
+            Input.last.UnionWith(Input.held);
             EndFrame();
         }
 

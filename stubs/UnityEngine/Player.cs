@@ -68,10 +68,11 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message);
     }
 
+    // The host holds keys; a key is down on the frame it is held and was not at the frame before.
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !last.Contains(key);
     }
 
     public static class Resources
