@@ -20,6 +20,11 @@ public class AdMobBannerInterstitialMe : MonoBehaviour
         GoogleMobileAd.OnInterstitialClosed += new Action(OnInterstisialsClosed);
     }
 
+    void OnDestroy()
+    {
+        GoogleMobileAd.OnInterstitialClosed -= new Action(OnInterstisialsClosed);
+    }
+
     
 
     void OnInterstisialsClosed()
