@@ -23,6 +23,12 @@ public class AdMobRewardedVideoMe : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        GoogleMobileAd.OnRewardedVideoAdClosed -= new Action(OnRewardedVideoClosed);
+        GoogleMobileAd.OnRewarded -= new Action<string,int>(OnRewardedVideo);
+    }
+
     
 
     void OnRewardedVideoClosed()
