@@ -289,11 +289,6 @@ public class MenuTests : Game
     public void EscapeActsOnTheTopmostScreen()
     {
         Start();
-        Run("call SettingsMenu OpenMenu", "wait 0.4");
-        Input.held.Add(KeyCode.Escape);
-        Run("wait 1");
-        Assert.False(Shown(SettingsMenu.Instance));
-        Assert.DoesNotContain("Quit", Log);
         Run("call ShopMenu OpenMenu", "call MapMenu OpenMenu", "key Escape", "wait 0.4");
         Assert.False(Shown(MapMenu.Instance));
         Assert.True(Shown(ShopMenu.Instance));

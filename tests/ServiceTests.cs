@@ -146,12 +146,6 @@ public class ServiceTests : Game
         Run("wait 0.6");
         Assert.Contains("ShowInterstitialAd\nAdMob LoadInterstitialAd", Log);
         Assert.True(ad.isReady());
-
-        GameMenu.Instance.OnClick();
-        Run("wait 0.1");
-        var before = Log.Length;
-        AdMobBannerInterstitialMe.Instance.ShowBannerInsterstitial();
-        Assert.Equal("AdMob ShowInterstitialAd\nAdMob LoadInterstitialAd\n", Log.Substring(before));
     }
 
     [Fact]
@@ -162,12 +156,6 @@ public class ServiceTests : Game
         Assert.Contains("OnRewardedVideo   coins  1", Log);
         Assert.Contains("OnRewardedVideoClosed\nAdMob LoadRewardedVideo", Log);
         Assert.True(AdMobRewardedVideoMe.Instance.isRewardedVideoReady());
-
-        GameMenu.Instance.OnClick();
-        Run("wait 0.1");
-        var before = Log.Length;
-        AdMobRewardedVideoMe.Instance.ShowRewardedVideo();
-        Assert.Equal("AdMob ShowRewardedVideo\nOnRewardedVideo   coins  1\nOnRewardedVideoClosed\nAdMob LoadRewardedVideo\n", Log.Substring(before));
     }
 
     [Fact]

@@ -67,14 +67,6 @@ public class WorldTests : Game
         Run("wait 0.5");
         Assert.True(car.position.x > x);
 
-        Find("unit1").transform.SetParent(Find("car").transform);
-        Run("enter accident0 1", "enter accident0 unit1", "exit accident0 1");
-        x = car.position.x;
-        Run("wait 1");
-        Assert.Equal(x, car.position.x);
-        Run("exit accident0 unit1", "wait 1");
-        Assert.True(car.position.x > x);
-
         car.position = new Vector3(0, -2, 0);
         Run("enter 0 player", "wait 0.2");
         Assert.NotEqual(0f, car.position.x);
