@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class AdMobBannerInterstitialMe : MonoBehaviour
@@ -17,12 +16,12 @@ public class AdMobBannerInterstitialMe : MonoBehaviour
         }
         GoogleMobileAd.LoadInterstitialAd();
         // After each interstitial closes, the next one starts loading so one is usually ready.
-        GoogleMobileAd.OnInterstitialClosed += new Action(OnInterstisialsClosed);
+        GoogleMobileAd.OnInterstitialClosed += OnInterstisialsClosed;
     }
 
     void OnDestroy()
     {
-        GoogleMobileAd.OnInterstitialClosed -= new Action(OnInterstisialsClosed);
+        GoogleMobileAd.OnInterstitialClosed -= OnInterstisialsClosed;
     }
 
     

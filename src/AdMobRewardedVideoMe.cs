@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class AdMobRewardedVideoMe : MonoBehaviour
@@ -16,17 +15,17 @@ public class AdMobRewardedVideoMe : MonoBehaviour
         }
         GoogleMobileAd.LoadRewardedVideo();
         // A new video is requested on every close, whether or not the reward was granted.
-        GoogleMobileAd.OnRewardedVideoAdClosed += new Action(OnRewardedVideoClosed);
+        GoogleMobileAd.OnRewardedVideoAdClosed += OnRewardedVideoClosed;
         // The reward callback only logs the key and amount. No reward is granted here.
-        GoogleMobileAd.OnRewarded += new Action<string,int>(OnRewardedVideo);
+        GoogleMobileAd.OnRewarded += OnRewardedVideo;
 
 
     }
 
     void OnDestroy()
     {
-        GoogleMobileAd.OnRewardedVideoAdClosed -= new Action(OnRewardedVideoClosed);
-        GoogleMobileAd.OnRewarded -= new Action<string,int>(OnRewardedVideo);
+        GoogleMobileAd.OnRewardedVideoAdClosed -= OnRewardedVideoClosed;
+        GoogleMobileAd.OnRewarded -= OnRewardedVideo;
     }
 
     
