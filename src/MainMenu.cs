@@ -64,7 +64,7 @@ public class MainMenu : MonoBehaviour
 
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
-            Application.ExternalCall("gameMainStart", new object[0]);
+            Application.ExternalCall("gameMainStart");
         }
 
         // checkPlayerLevel must run before the level prefs are read here, so the labels show
@@ -95,7 +95,7 @@ public class MainMenu : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.WebGLPlayer)
         {
-            Application.ExternalCall("OnCloseMainMenu", new object[0]);
+            Application.ExternalCall("OnCloseMainMenu");
         }
 
         WaitMenu.Instance.OpenMenu(.4f);
