@@ -23,9 +23,8 @@ public class AppList : MonoBehaviour {
 			platform = "ios";
 		}
 		refleshUI();
-		var requestUrl = "showlist-v1.json";
 		if(Application.isMobilePlatform||Application.isEditor) {
-			StartCoroutine(ConnectApi.Instance.req(url+requestUrl,null,(WWW www)=>{
+			StartCoroutine(ConnectApi.Instance.req(url+"showlist-v1.json",null,(WWW www)=>{
 				if(string.IsNullOrEmpty(www.error)&&!string.IsNullOrEmpty(www.text)){
 					appListJsonText = www.text;
 					setJson(www.text);
@@ -81,8 +80,7 @@ public class AppList : MonoBehaviour {
 	public void setValue(int _index){
 		index = _index;
 		if(jsonArr.Count>0&&index<jsonArr.Count) {
-			var _store = jsonArr[index][platform+"StoreUrl"];
-			storeUrl = _store;
+			storeUrl = jsonArr[index][platform+"StoreUrl"];
 			string iconName = jsonArr[index][platform+"ID"]+".png";
 			//icon
 			if(ConnectApi.Instance.existsFile(iconName)) {

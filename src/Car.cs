@@ -72,11 +72,9 @@ public class Car : MonoBehaviour
 
                 yield return new WaitForSeconds(startDelay);
 
-                var pathType = PathType.Linear;
-
                 transform.position = pathVectorArray[0];
 
-                tween = transform.DOPath(pathVectorArray, speed, pathType)
+                tween = transform.DOPath(pathVectorArray, speed, PathType.Linear)
                     .SetSpeedBased()
                     .SetLookAt(0.001f)
                     .SetEase(Ease.Linear)

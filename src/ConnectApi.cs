@@ -70,7 +70,6 @@ public class ConnectApi : MonoBehaviour {
 	}
 
 	public string ToTitleCase(string stringToConvert) {
-		string firstWord = 0 < stringToConvert.Length ? stringToConvert[0].ToString() : string.Empty;
-            return 0 < stringToConvert.Length ? firstWord.ToUpper() + stringToConvert.Substring(1) : stringToConvert;
+		return 0 < stringToConvert.Length ? stringToConvert[0].ToString().ToUpper() + stringToConvert.Substring(1) : stringToConvert;
 	}
 }
