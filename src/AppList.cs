@@ -48,16 +48,16 @@ public class AppList : MonoBehaviour {
 	}
 
 	IEnumerator changeApp(){
-		int len = 0;
+		int appIndex = 0;
 		while(true){
-			if(len>=jsonArr.Count){
-				len = 0;
+			if(appIndex>=jsonArr.Count){
+				appIndex = 0;
 			}
-			var item = jsonArr[len];
+			var item = jsonArr[appIndex];
 			if(item[platform+"ID"].Value!=Application.identifier) {
-				setValue(len);
+				setValue(appIndex);
 			}
-			len++;
+			appIndex++;
 			yield return new WaitForSeconds(7.0f);
 		}
 	}
